@@ -191,7 +191,7 @@ public class GameInstance : MonoBehaviour
 
         yield return BootGame.SetCurrentSteps("Show Tutorial");
 
-        TutorialsManager.Get().ShowTutorial("tutStartGame", startSubstage: false);
+        TutorialsManager.Get().ShowTutorial("tutStartGame", false);
 
         OnLineEvents.SaveAllData.Invoke();
 

@@ -113,7 +113,7 @@ public class OneTimmyController_Tap : OneTimmyController
         lastAutoTapTimer += deltaTime;
         // Despite its name this is the interval in seconds; for example, 4 taps per second gives
         // 0.25. A setting of 0 gives infinity, so no auto taps fire.
-        float tapsPerSecond =  1 / AllGameSettings.Get()._SUPER_BOOSTS_.AUTO_TAPS_PER_SECOND;
+        float tapsPerSecond =  1f / AllGameSettings.Get()._SUPER_BOOSTS_.AUTO_TAPS_PER_SECOND;
 
         if (lastAutoTapTimer >= tapsPerSecond)
         {

@@ -227,7 +227,7 @@ public class StagesManager : MonoBehaviour, ISaveableRoot, IPrestigeResteable
         return CalculateGoldForSubStage(stage, false) * substagesToPass + CalculateGoldForSubStage(stage, true);
     }
 
-    public HugeNumber CalculateGoldForSubStage(int stage, bool isBoss)
+    public HugeNumber CalculateGoldForSubStage(int stage, bool isBoss = false)
     {
         double baseMod = 1;
         double clownBaseMod = 1;

@@ -1,0 +1,7 @@
+/// <summary>
+/// A view that checks its inspector fields when enabled.
+/// </summary>
+public interface INotNullFieldsCheckeable
+{
+    void AssertFieldsOnEnable();
+}
