@@ -1,0 +1,97 @@
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+using static GameProcess;
+
+/// <summary>The play jobs of GameScene (issue 9), typed into the started example.</summary>
+public class PlayTests
+{
+    static double Num(string output, string text) =>
+        double.Parse(Regex.Match(output, Regex.Escape(text) + @"([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+
+    [Fact]
+    public void TapsFeedTheClownAndItsCoinsPay()
+    {
+        var o = Run(Boot + "tap; tap; tap; wait 3; show; " + Times(7, "tap") + "wait 2.5; tap ClownCoin(Clone); wait 0.2; show; wait 8; show");
+        Assert.True(Num(o, "txt_SubStageDamage: ") > 300, "three taps (100 each) with a critical one");
+        var killed = InOrder(o, "txt_SubStagesProgress: 2/4");
+        Assert.True(Num(killed, "txt_Money: ") > 0, "a tapped coin paid");
+        var later = InOrder(killed, "EffectMoneyText(Clone)/txtMoney: +");
+        Assert.True(Num(later, "txt_Money: ") > Num(killed, "txt_Money: "), "the other coins paid by themselves");
+    }
+
+    [Fact]
+    public void BossComesFailsAndIsBeatenForTheNextStage()
+    {
+        var kill = Times(10, "tap") + "wait 4; ";
+        var o = Run(Boot + kill + kill + kill + kill + "show; click btnLeaveBoss; wait 1; show; click btnGoBoss; wait 2; show; wait 31; show; " +
+                    "click btn_Continue; click btnGoBoss; wait 2; " + Times(35, "tap") + "wait 4; show");
+        InOrder(o, "txtBossTimer: ", "[button] GameCanvas/UI_TopBar/StagesInfoContainer/btnLeaveBoss",
+            "BOSS_TAP_LEAVE", "[button] GameCanvas/UI_TopBar/StagesInfoContainer/btnGoBoss", "txtDialogTutorial: ",
+            "BOSS_TAP_GO", "txtBossTimer: ", "BOSS_FAILED", "btnGoBoss", "CLOWN_BOSS_KILLED", "txt_Stage: Stage: 2", "txt_SubStagesProgress: 1/4");
+    }
+
+    [Fact]
+    public void SuperBossLeavesTheLootHatThatGivesDiamondsAndTheNextWorld()
+    {
+        var o = Run(Boot + Times(4, "key J") + "show; " + Times(5, "key Keypad1; wait 2") + "tap LootHat; wait 1; show; click btnAccept; wait 3; show");
+        var hat = InOrder(o, "txt_Stage: Stage: 5", "PopUp_LootHatReward(Clone)/container/btnAccept", "LOOTHAT_REWARD_GOT");
+        InOrder(hat, "txt_Stage: Stage: 6", "txt_Diamonds: 5", "txtDiamondsQty: 5");
+    }
+
+    [Fact]
+    public void BoughtTimmiesLaunchByThemselves()
+    {
+        var o = Run(Boot + "key T; key T; click btn_Tab_Timmies; wait 0.5; click btn_Buy; wait 10; show");
+        var s = InOrder(o, "TIMMY_UNLOCKED", "Timmy_Juggler/container/TextLevel: 1", "txt_SubStageDamage: ");
+        Assert.True(Num(s, "") > 300, "60 damage a second for 10 s, no taps");
+        InOrder(s, "txt_DmgPerSecond: 60");
+    }
+
+    [Fact]
+    public void DamboCrossesOnItsTimerAndPaysWhenTapped()
+    {
+        var o = Run(Boot + "wait 52; tap Dambo; wait 0.5; show; key D; wait 3; tap Dambo; tap Dambo 2");
+        Assert.True(o.Contains("EffectMoneyText(Clone)/txtMoney") || o.Contains("PopUp_DamboAdsOffer"));
+        Assert.Equal(3, Regex.Matches(o, "DAMBO_?TAP").Count);
+    }
+
+    [Fact]
+    public void DebugKeysDoWhatTheCheatsSay()
+    {
+        var data = NewData();
+        var o = Run(Boot + "key S; key T; key L; key K; key J; wait 0.2; key Keypad1; wait 2; show; key P; key A; key X; wait 0.5; show; " +
+                    "key D; wait 2; tap Dambo", data);
+        InOrder(o, "Timmy_Juggler/container/TextLevel: 1", "Timmy_Strongman/container/TextLevel: 1", "txt_Stage: Stage: 2",
+            "txt_SubStagesProgress: 2/4", "txt_Money: 10", "PopUp_Abstract(Clone)", "PopUp_AchievementsList(Clone)",
+            "Hold 1 prestige coins", "txtProgress: 10 / 1", "PopUp_Prestige(Clone)", "DAMBO");
+        Assert.Contains("save_PlayerFinances", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
+        Assert.DoesNotContain("EXCEPTION", o);
+    }
+
+    [Fact]
+    public void SaveAndLoadBringBackTheGame()
+    {
+        var data = NewData();
+        Run(Boot + "key T; key T; key T; key K; key K; key J; key Keypad1; wait 6", data);
+        var o = Run("wait 8; key A; wait 0.5; show", data);
+        InOrder(o, "Timmy_Juggler/container/TextLevel: 2", "txt_Stage: Stage: 2", "txt_Money: 1.33K", "Feed 10 clowns", "txtProgress: ");
+        Assert.DoesNotMatch("Feed 10 clowns\n.*txtProgress: 0 ", o);
+    }
+
+    [Fact]
+    public void OfflineEarningsShowAndTheAdDoublesThem()
+    {
+        var data = NewData();
+        Run(Boot + "key K; wait 1", data);
+        var prefs = Path.Combine(data, "playerprefs.json");
+        var json = File.ReadAllText(prefs);
+        var bye = Regex.Match(json, "\"byeTime\": \"([\\d.]+)\"").Groups[1].Value;
+        File.WriteAllText(prefs, json.Replace(bye, (double.Parse(bye, CultureInfo.InvariantCulture) - 3600).ToString(CultureInfo.InvariantCulture)));
+        var o = Run("wait 8; click btn_BootWelcomeDone; wait 1; show; click btnAdsMultiplier; wait 6; show", data);
+        var back = InOrder(o, "PopUp_WelcomeBack(Clone)", "txt_StagesDone: ", "txt_MoneyDone: ", "txt_DamageDealt: ", "txt_TimeOut: 01:00:0");
+        var ad = InOrder(back, "[Ads] showing", "txt_Money: ");
+        Assert.True(Num(ad, "") > 1.9 * Num(o, "txt_Money: "), "money doubled");
+    }
+}
