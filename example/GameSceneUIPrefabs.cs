@@ -137,6 +137,9 @@ public static partial class GameSceneUI
         r.txt_PersonSkillPassive = Txt("txt_PersonSkillPassive", u);
         Kit.Set(r, "bgRow_Active", Mark("bgRow_Active", u, "IN A SLOT"));
         Kit.Set(r, "bgRow_Passive", Kit.Obj("bgRow_Passive", u));
+        var atlas = Resources.Load<UnityEngine.U2D.SpriteAtlas>("Atlas/GameAtlas");
+        Kit.Set(r, "sprite_Btn_Select", atlas.GetSprite("btn_select"));
+        Kit.Set(r, "sprite_Btn_Selecting", atlas.GetSprite("btn_selecting"));
         return Kit.Fill(r);
     }
 

@@ -94,4 +94,11 @@ public class PlayTests
         var ad = InOrder(back, "[Ads] showing", "txt_Money: ");
         Assert.True(Num(ad, "") > 1.9 * Num(o, "txt_Money: "), "money doubled");
     }
+
+    [Fact]
+    public void MusicStartsLoopsAndTheLootHatPlaysTheEnd()
+    {
+        var o = Run(Boot + Times(4, "key J") + Times(5, "key Keypad1; wait 2") + "wait 1");
+        InOrder(o, "AUDIO: play bg_music_start", "AUDIO: play bg_music_loop (loop)", "AUDIO: play bg_music_end");
+    }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -242,9 +243,18 @@ namespace StandIn
         }
 
         /// <summary>Scene loading (single): every root not kept by DontDestroyOnLoad goes.</summary>
-        internal static void DestroyScene()
+        /// <summary>Like Unity, the whole scene is disabled first (with keep, the DontDestroyOnLoad roots too), then destroyed.</summary>
+        internal static void DestroyScene(bool all = false)
         {
-            foreach (GameObject r in roots.ToArray()) if (!r.keep) DestroyNow(r);
+            GameObject[] gone = roots.Where(r => all || !r.keep).ToArray();
+            foreach (GameObject r in gone) Disabling(r);
+            foreach (GameObject r in gone) DestroyNow(r);
+        }
+        static void Disabling(GameObject go)
+        {
+            foreach (Component c in go.comps.ToArray())
+                if (c is MonoBehaviour b && b.running && !b.destroyed) { b.running = false; Call(b, b.hooks.OnDisable); }
+            foreach (Transform ch in go.transform.children.ToArray()) Disabling(ch.go);
         }
 
         /// <summary>Components of type t on active scene objects, in hierarchy order.</summary>

@@ -123,8 +123,9 @@ namespace UnityEngine
         [NonSerialized] bool playing;
         [NonSerialized] double started;
         public bool isPlaying => playing && clip != null && (loop || Time.now - started < clip.length);
-        public void Play() { playing = true; started = Time.now; }
-        public void Stop() { playing = false; }
+        // No sound device here: the player prints what is played.
+        public void Play() { playing = true; started = Time.now; Console.WriteLine("AUDIO: play " + clip?.name + (loop ? " (loop)" : "")); }
+        public void Stop() { if (playing) Console.WriteLine("AUDIO: stop " + clip?.name); playing = false; }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
     }

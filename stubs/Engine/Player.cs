@@ -118,7 +118,7 @@ namespace StandIn
         static void Quit()
         {
             Lifecycle.Broadcast(h => h.Quit);
-            foreach (GameObject r in Lifecycle.roots.ToArray()) Lifecycle.DestroyNow(r);
+            Lifecycle.DestroyScene(true);
             PlayerPrefs.Save();
         }
 
