@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Starts the built example (Example.dll beside the test assembly) as its own process with a data
@@ -47,6 +49,10 @@ public static class GameProcess
 
     /// <summary>The command repeated n times.</summary>
     public static string Times(int n, string command) => string.Concat(System.Linq.Enumerable.Repeat(command + "; ", n));
+
+    /// <summary>The number printed right after the first occurrence of text.</summary>
+    public static double Num(string output, string text) =>
+        double.Parse(Regex.Match(output, Regex.Escape(text) + @"([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
 
     /// <summary>Asserts that the parts are printed in this order; returns the output after the last one.</summary>
     public static string InOrder(string output, params string[] parts)

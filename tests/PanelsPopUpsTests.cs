@@ -1,15 +1,10 @@
-using System.Globalization;
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 using static GameProcess;
 
 /// <summary>The player and store panels, the pop-ups, left notifications and tutorials (issue 10).</summary>
 public class PanelsPopUpsTests
 {
-    static double Num(string output, string text) =>
-        double.Parse(Regex.Match(output, Regex.Escape(text) + @"([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
-
     [Fact]
     public void AchievementCollectGivesDiamondsThatFlyToTheCounter()
     {

@@ -7,9 +7,6 @@ using static GameProcess;
 /// <summary>The play jobs of GameScene (issue 9), typed into the started example.</summary>
 public class PlayTests
 {
-    static double Num(string output, string text) =>
-        double.Parse(Regex.Match(output, Regex.Escape(text) + @"([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
-
     [Fact]
     public void TapsFeedTheClownAndItsCoinsPay()
     {
