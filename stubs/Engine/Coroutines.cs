@@ -81,7 +81,7 @@ namespace StandIn
                 if (!more)
                 {
                     co.stack.Pop();
-                    if (co.stack.Count == 0) co.done = true;
+                    if (co.stack.Count == 0) { co.done = true; Finished(co); }
                     continue;
                 }
                 object y = top.Current;
@@ -92,6 +92,12 @@ namespace StandIn
                 else if ((y is CustomYieldInstruction || y is Coroutine || y is AsyncOperation) && !Waiting(co)) continue;
                 return;
             }
+        }
+
+        /// <summary>Those waiting on co (yield return a Coroutine) go on in the frame it ends.</summary>
+        static void Finished(Coroutine co)
+        {
+            foreach (Coroutine w in all.ToArray()) if (!w.done && w.wait == co) Advance(w);
         }
 
         static bool Waiting(Coroutine co)

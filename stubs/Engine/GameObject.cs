@@ -19,7 +19,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             foreach (Type t in components) AddComponent(t);

@@ -22,10 +22,6 @@ namespace UnityEngine
             StandIn.Cloner.FillNulls(o);
             return o;
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            StandIn.Json.Populate(objectToOverwrite, StandIn.Json.Parse(json), false);
-        }
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint)
         {

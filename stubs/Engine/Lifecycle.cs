@@ -203,11 +203,13 @@ namespace StandIn
             }
         }
 
+        /// <summary>A GameObject's whole hierarchy gets OnDisable before any OnDestroy, as in Unity.</summary>
         internal static void DestroyNow(Object o)
         {
             if (o is null || o.destroyed) return;
             if (o is GameObject go)
             {
+                Disabling(go);
                 Ending(go);
                 go.transform.Detach();
                 Gone(go);
@@ -242,8 +244,7 @@ namespace StandIn
             foreach (Transform ch in go.transform.children) Gone(ch.go);
         }
 
-        /// <summary>Scene loading (single): every root not kept by DontDestroyOnLoad goes.</summary>
-        /// <summary>Like Unity, the whole scene is disabled first (with keep, the DontDestroyOnLoad roots too), then destroyed.</summary>
+        /// <summary>Scene loading (single): every root not kept by DontDestroyOnLoad (all: every root) is disabled first, then destroyed.</summary>
         internal static void DestroyScene(bool all = false)
         {
             GameObject[] gone = roots.Where(r => all || !r.keep).ToArray();

@@ -14,8 +14,7 @@ namespace UnityEngine
         /// <summary>Physics time: steps of fixedDeltaTime up to the frame's time.</summary>
         internal static double fixedNow;
         internal static bool inFixedStep;
-        public static float timeScale = 1f;
-        public static float deltaTime => inFixedStep ? fixedDeltaTime : StandIn.Player.FrameStep * timeScale;
+        public static float deltaTime => inFixedStep ? fixedDeltaTime : StandIn.Player.FrameStep;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount => frames;
     }
@@ -31,9 +30,7 @@ namespace UnityEngine
     {
         public static string version => "1.0";
         public static bool runInBackground { get; set; }
-        public static string persistentDataPath => StandIn.Settings.Folder;
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-        public static void Quit() { StandIn.Player.quitRequested = true; }
     }
 
     public static class SystemInfo
@@ -67,12 +64,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static bool mouseDown, mouseUp;
-        internal static Vector3 mouse;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static Vector3 mousePosition => mouse;
     }
 
     public enum KeyCode
@@ -93,19 +85,17 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
-    /// <summary>Records the last clip played (nothing is animated).</summary>
+    /// <summary>Nothing is animated: Play only says it played.</summary>
     public class Animation : Behaviour
     {
-        [NonSerialized] public string lastPlayed;
-        public bool Play() { lastPlayed = ""; return true; }
-        public bool Play(string animation) { lastPlayed = animation; return true; }
+        public bool Play() => true;
+        public bool Play(string animation) => true;
     }
 
-    /// <summary>Records the last state played (nothing is animated).</summary>
+    /// <summary>Nothing is animated.</summary>
     public class Animator : Behaviour
     {
-        [NonSerialized] public string lastPlayed;
-        public void Play(string stateName) { lastPlayed = stateName; }
+        public void Play(string stateName) { }
     }
 
     /// <summary>Placeholder clip: no samples, a settable length (60 s by default).</summary>
@@ -114,19 +104,14 @@ namespace UnityEngine
         public float length { get; set; } = 60f;
     }
 
-    /// <summary>Plays nothing; isPlaying stays true for the clip's length of game time (or while looping).</summary>
+    /// <summary>No sound device here: the player prints what is played and stopped.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute;
+        public bool loop;
         public float volume = 1f, spatialBlend;
         [NonSerialized] bool playing;
-        [NonSerialized] double started;
-        public bool isPlaying => playing && clip != null && (loop || Time.now - started < clip.length);
-        // No sound device here: the player prints what is played.
-        public void Play() { playing = true; started = Time.now; Console.WriteLine("AUDIO: play " + clip?.name + (loop ? " (loop)" : "")); }
+        public void Play() { playing = true; Console.WriteLine("AUDIO: play " + clip?.name + (loop ? " (loop)" : "")); }
         public void Stop() { if (playing) Console.WriteLine("AUDIO: stop " + clip?.name); playing = false; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 }

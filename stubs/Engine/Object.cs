@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object, Component, Behaviour and ScriptableObject.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,7 +24,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)StandIn.Cloner.Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)StandIn.Cloner.Instantiate(original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)StandIn.Cloner.Instantiate(original, parent, worldPositionStays);
 
         public static void Destroy(Object obj) { StandIn.Lifecycle.Destroy(obj); }
         public static void DontDestroyOnLoad(Object target)
@@ -57,8 +55,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -81,15 +77,5 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
-            StandIn.Cloner.FillNulls(so);
-            return so;
-        }
-    }
+    public class ScriptableObject : Object { }
 }

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode { Force }
 
     public struct Ray
     {
@@ -17,9 +16,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -27,8 +23,7 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         /// <summary>The nearest enabled collider of an active object whose box (x,y extent) the ray (along +z) goes through.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        public static bool Raycast(Ray ray, out RaycastHit hit)
         {
             hit = default;
             float best = float.PositiveInfinity;
@@ -40,9 +35,9 @@ namespace UnityEngine
                 float d = centre.z - half.z - ray.origin.z;
                 Vector3 p = ray.GetPoint(Math.Max(d, 0));
                 if (Math.Abs(p.x - centre.x) > half.x || Math.Abs(p.y - centre.y) > half.y) continue;
-                if (d + 2 * half.z < 0 || d > maxDistance || d >= best) continue;
+                if (d + 2 * half.z < 0 || d >= best) continue;
                 best = d;
-                hit = new RaycastHit { collider = c, point = p, distance = Math.Max(d, 0) };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
@@ -53,8 +48,8 @@ namespace UnityEngine
             Rigidbody.all.RemoveAll(b => b.destroyed);
             foreach (Rigidbody b in Rigidbody.all.ToArray())
             {
-                if (b.go.isAsset || !b.go.activeInHierarchy || b.isKinematic) { b.force = Vector3.zero; continue; }
-                b.velocity += (b.force / b.mass + (b.useGravity ? gravity : Vector3.zero)) * dt;
+                if (b.go.isAsset || !b.go.activeInHierarchy) { b.force = Vector3.zero; continue; }
+                b.velocity += (b.force + (b.useGravity ? gravity : Vector3.zero)) * dt;
                 b.force = Vector3.zero;
                 b.transform.position += b.velocity * dt;
             }
@@ -66,7 +61,7 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>Moves the 2D bodies for one step, then sends OnTriggerEnter2D (to both) when a body's collider comes to overlap a collider without a body.</summary>
+        /// <summary>Moves the 2D bodies for one step, then sends OnTriggerEnter2D (to both) when a body's collider comes to overlap a collider without a body, one of them a trigger.</summary>
         internal static void Step(float dt)
         {
             Rigidbody2D.all.RemoveAll(b => b.destroyed);
@@ -74,10 +69,9 @@ namespace UnityEngine
             var moving = new List<Rigidbody2D>();
             foreach (Rigidbody2D b in Rigidbody2D.all.ToArray())
             {
-                if (b.go.isAsset || !b.go.activeInHierarchy || !b.simulated) continue;
+                if (b.go.isAsset || !b.go.activeInHierarchy) continue;
                 moving.Add(b);
-                if (b.isKinematic) continue;
-                b.velocity += (b.force / b.mass + gravity * b.gravityScale) * dt;
+                b.velocity += (b.force + gravity) * dt;
                 b.force = Vector2.zero;
                 Vector3 p = b.transform.position;
                 b.transform.position = new Vector3(p.x + b.velocity.x * dt, p.y + b.velocity.y * dt, p.z);
@@ -91,7 +85,7 @@ namespace UnityEngine
                 foreach (Collider2D a in b.GetComponentsInChildren<Collider2D>())
                     if (a.enabled)
                         foreach (Collider2D o in statics)
-                            if (a.Overlaps(o) && now.Add((a, o)) && !touching.Contains((a, o))) enter.Add((a, o));
+                            if ((a.isTrigger || o.isTrigger) && a.Overlaps(o) && now.Add((a, o)) && !touching.Contains((a, o))) enter.Add((a, o));
             touching.Clear();
             touching.UnionWith(now);
             foreach ((Collider2D a, Collider2D o) in enter)
@@ -108,64 +102,46 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Mass 1: a force is the acceleration for the next step.</summary>
     public class Rigidbody : Component
     {
         internal static readonly List<Rigidbody> all = new List<Rigidbody>();
         public Vector3 velocity;
-        public float mass = 1f;
-        public bool useGravity = true, isKinematic;
+        public bool useGravity = true;
         internal Vector3 force;
         internal override void Attached() { all.Add(this); }
-        public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: force += f; break;
-                case ForceMode.Acceleration: force += f * mass; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
-                default: velocity += f; break;
-            }
-        }
+        public void AddForce(Vector3 f, ForceMode mode) { force += f; }
     }
 
+    /// <summary>Mass 1, gravity scale 1.</summary>
     public class Rigidbody2D : Component
     {
         internal static readonly List<Rigidbody2D> all = new List<Rigidbody2D>();
         public Vector2 velocity;
-        public float mass = 1f, gravityScale = 1f;
-        public bool isKinematic, simulated = true;
         internal Vector2 force;
         internal override void Attached() { all.Add(this); }
-        public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
-        public void AddForce(Vector2 f, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Force) force += f; else velocity += f / mass;
-        }
+        public void AddForce(Vector2 f) { force += f; }
     }
 
     /// <summary>A box (unit size unless a BoxCollider) around the transform's position, scaled by its lossy scale.</summary>
     public class Collider : Behaviour
     {
         internal static readonly List<Collider> all = new List<Collider>();
-        public bool isTrigger;
         internal override void Attached() { all.Add(this); }
         internal virtual Vector3 Size => Vector3.one;
-        internal virtual Vector3 Offset => Vector3.zero;
         internal void Box(out Vector3 centre, out Vector3 half)
         {
             Vector3 s = transform.lossyScale;
             s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-            centre = transform.position + Vector3.Scale(Offset, s);
+            centre = transform.position;
             half = Vector3.Scale(Size, s) / 2;
         }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 size = Vector3.one, center;
+        public Vector3 size = Vector3.one;
         internal override Vector3 Size => size;
-        internal override Vector3 Offset => center;
     }
 
     /// <summary>In x,y: a box (unit size unless a BoxCollider2D) or a circle, at the transform's position, scaled by its lossy scale.</summary>
@@ -173,12 +149,11 @@ namespace UnityEngine
     {
         internal static readonly List<Collider2D> all = new List<Collider2D>();
         public bool isTrigger;
-        public Vector2 offset;
         internal override void Attached() { all.Add(this); }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual Vector2 Size => new Vector2(1, 1);
         internal Vector2 Scl { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
-        internal Vector2 Centre { get { Vector3 p = transform.position; Vector2 s = Scl; return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y); } }
+        internal Vector2 Centre => transform.position;
         internal virtual float Radius => -1f;
         internal bool Overlaps(Collider2D o)
         {

@@ -70,7 +70,6 @@ namespace StandIn
             Lifecycle.FlushDestroyed();
             SceneManager.LoadPending();
             Input.keysDown.Clear();
-            Input.mouseDown = Input.mouseUp = false;
         }
 
         internal static void Guard(Action a)
@@ -84,7 +83,6 @@ namespace StandIn
     public static class Player
     {
         public const float FrameStep = 1f / 30f;
-        internal static bool quitRequested;
 
         /// <summary>Options --data DIR, --seed N, --server-version N, --no-ads; then commands from the file (last other argument) or stdin.</summary>
         public static int Run(string[] args, string firstScene)
@@ -104,7 +102,7 @@ namespace StandIn
             SceneManager.LoadScene(firstScene);
             SceneManager.LoadPending();
             string line;
-            while (!quitRequested && (line = input.ReadLine()) != null)
+            while ((line = input.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -129,7 +127,7 @@ namespace StandIn
             switch (w[0])
             {
                 case "wait" when w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out f):
-                    for (int n = (int)Math.Round(f / FrameStep); n > 0 && !quitRequested; n--) Engine.Frame();
+                    for (int n = (int)Math.Round(f / FrameStep); n > 0; n--) Engine.Frame();
                     return true;
                 case "tap" when w.Length == 1:
                     Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
@@ -156,7 +154,7 @@ namespace StandIn
                         return true;
                     }
                 case "key" when w.Length == 2:
-                    if (!Enum.TryParse(w[1], false, out KeyCode k)) return false;
+                    if (!Enum.IsDefined(typeof(KeyCode), w[1]) || !Enum.TryParse(w[1], out KeyCode k)) return false;
                     Engine.Frame(() => Input.keysDown.Add(k));
                     return true;
                 case "pause" when w.Length == 1:
@@ -183,20 +181,11 @@ namespace StandIn
         static IEnumerable<Button> Buttons() =>
             Lifecycle.Walk(true).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Button>()).Where(b => b.enabled);
 
-        /// <summary>Touch down this frame (EasyTouch's touch start, mouse button 0 down), up the next.</summary>
+        /// <summary>Touch down this frame (EasyTouch's touch start), up the next.</summary>
         static void Tap(Vector2 p)
         {
-            Engine.Frame(() =>
-            {
-                Input.mouse = p;
-                Input.mouseDown = true;
-                Touch("RaiseTouchStart", p);
-            });
-            Engine.Frame(() =>
-            {
-                Input.mouseUp = true;
-                Touch("RaiseTouchUp", p);
-            });
+            Engine.Frame(() => Touch("RaiseTouchStart", p));
+            Engine.Frame(() => Touch("RaiseTouchUp", p));
         }
 
         static void Touch(string method, Vector2 p)

@@ -44,30 +44,20 @@ namespace UnityEngine
     public class SpriteRenderer : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
         public bool flipX;
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; } = 256;
-        public virtual int height { get; set; } = 256;
-    }
-
     /// <summary>Placeholder texture: a name and a size, no pixels.</summary>
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        internal Texture2D() { }
+        public int width => 256;
+        public int height => 256;
     }
 
-    /// <summary>Placeholder sprite: a name (the missing art) and its texture.</summary>
+    /// <summary>Placeholder sprite: a name (the missing art, the texture's name when made from one).</summary>
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-            new Sprite { texture = texture, name = texture != null ? texture.name : "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture != null ? texture.name : "" };
     }
 
     public class TextAsset : Object

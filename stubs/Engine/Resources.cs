@@ -37,7 +37,6 @@ namespace UnityEngine
         static string Norm(string path) => (path ?? "").Replace('\\', '/').Trim('/');
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             Object o = Get(Norm(path));
@@ -99,7 +98,7 @@ namespace UnityEngine
         internal static Object Reference(string value, Type type)
         {
             if (value == null) return null;
-            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(AudioClip))
+            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(AudioClip))
             {
                 if (!placeholders.TryGetValue((type, value), out Object p))
                 {

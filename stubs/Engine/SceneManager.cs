@@ -22,12 +22,9 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string, AsyncOperation)> additive = new List<(string, AsyncOperation)>();
 
         /// <summary>Single: at the end of the frame every object not kept by DontDestroyOnLoad is destroyed, then the scene is built.</summary>
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        public static void LoadScene(string sceneName)
         {
-            if (!Known(sceneName)) return;
-            if (mode == LoadSceneMode.Single) { toLoad = sceneName; toLoadOp = null; }
-            else additive.Add((sceneName, new AsyncOperation()));
+            if (Known(sceneName)) { toLoad = sceneName; toLoadOp = null; }
         }
 
         /// <summary>Additive: built beside the others at the start of the next frame, then isDone.</summary>

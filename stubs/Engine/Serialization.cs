@@ -71,7 +71,7 @@ namespace StandIn
             }
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays = false)
+        internal static Object Instantiate(Object original, Transform parent)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is ScriptableObject so)
@@ -93,18 +93,7 @@ namespace StandIn
                 foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
                     if (p.Key is Component c && !(c is Transform)) CopyFields(c, p.Value, map);
                 root.name = src.name + "(Clone)";
-                if (parent != null)
-                {
-                    if (worldPositionStays) root.transform.SetParent(parent, true);
-                    else
-                    {
-                        Transform t = root.transform;
-                        Vector3 lp = t.localPosition, ls = t.localScale;
-                        Quaternion lr = t.localRotation;
-                        t.SetParent(parent, false);
-                        t.localPosition = lp; t.localScale = ls; t.localRotation = lr;
-                    }
-                }
+                if (parent != null) root.transform.SetParent(parent, false);
             }
             finally { Lifecycle.building--; }
             if (!wasBuilding) Lifecycle.Build(() => { });

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: Canvas, UI.Image, UI.Button, UI.Text (nothing drawn; clicks come from the player).
+// Stand-in for Unity's UI: Canvas, UI.Image, UI.Button (nothing drawn; clicks come from the player).
 using System;
 using UnityEngine.Events;
 
@@ -20,12 +20,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public float fillAmount = 1f;
-    }
-
-    public class Text : Graphic, StandIn.IShownText
-    {
-        public string text = "";
-        public string ShownText => text;
     }
 
     public class Selectable : Behaviour
