@@ -101,6 +101,7 @@ public class AdsManager
 			if (timeOutTimer > 6) {
 				timeOutTimer = 0;
 				isShowingAd = false;
+				BlackLoadingOverlay.Get ().Hide ();
 				OnAdWatched.Invoke (true);
 			}
 		}

@@ -43,7 +43,7 @@ public class AudienceManager : WMonoSingleton<AudienceManager>,ISaveableRoot
 		selectionSlots = new List<AudienceSelectedSlot>();
 		for (int x = 0; x < SLOTS_QTY; x++)
 		{
-			var sl = new AudienceSelectedSlot();
+			var sl = new AudienceSelectedSlot { index = x };
 			selectionSlots.Add(sl);
 			// UIBackPanel must already have at least SLOTS_QTY visual slots.
 			UIBackPanel.Get().VisualSkillSlots[x].Initialize(sl);

@@ -258,7 +258,7 @@ public class GameInstance : MonoBehaviour
             AnalyticsManager.Get().LogEvent("PAUSE_OUT", null);
             SaveGame.Save();
         }
-        else if(isPaused)
+        else if(!pauseStatus && isPaused)
 		{
             isPaused = false;
             AnalyticsManager.Get().LogEvent("PAUSE_BACK", null);

@@ -18,8 +18,8 @@ public class GlobalEventsCleaner
         GameEvents.OnBossStarted.RemoveAllListeners();
         GameEvents.OnBossDefeated.RemoveAllListeners();
         
-        GameEvents.OnToyBoxOpened.RemoveAllListeners();
-        GameEvents.OnToyBoxOpened.RemoveAllListeners();
+        GameEvents.OnGoBossClicked.RemoveAllListeners();
+        GameEvents.OnBossCancelClicked.RemoveAllListeners();
 
         GameEvents.OnBossFailed.RemoveAllListeners();
         

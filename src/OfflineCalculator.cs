@@ -16,12 +16,7 @@ public class OfflineCalculator
 
     public void ShowPopUp()
     {
-        // The popup is only shown when offline gold was earned; nothing is shown for a zero
-        // result.
-        if (!totalGoldEarned.IsZero())
-            CoroutinesRunner.Get().StartCoroutine(ShowPopupRoutine());
-        else
-            Debug.Log("[OfflineCalculator] No AFK Money");
+        CoroutinesRunner.Get().StartCoroutine(ShowPopupRoutine());
     }
 
     private IEnumerator ShowPopupRoutine()
@@ -32,7 +27,12 @@ public class OfflineCalculator
             yield return null;
         }
 
-        GameEvents.ShowOfflinePopUp.Invoke(stagesAdvanced,totalGoldEarned, damageDealtToDisplay);
+        // The popup is only shown when offline gold was earned; nothing is shown for a zero
+        // result. Checked after the wait, since on resume the calculation is still running.
+        if (!totalGoldEarned.IsZero())
+            GameEvents.ShowOfflinePopUp.Invoke(stagesAdvanced,totalGoldEarned, damageDealtToDisplay);
+        else
+            Debug.Log("[OfflineCalculator] No AFK Money");
     }
 
     public void CalculateOnWelcomeBack()

@@ -255,6 +255,11 @@ public abstract class OneTimmyController : ScriptableObject, ISaveableNonRoot, I
         var loadedObject = (object)savedObject as OneTimmySaveObject;
         CurrentValues.Level = new HugeNumber(loadedObject.L);
         timesPurchased = loadedObject.P;
+
+        // The boosts already reached are not saved; they follow from the level, as Buy counts them.
+        TotalBoostMultiplier = 1;
+        foreach (var boost in GameInstance.Get().BoostSettings.MoneyBoosts)
+            if (CurrentValues.Level.BiggerOrEqualsThan(boost.Level)) TotalBoostMultiplier *= boost.Boost;
     }
 
     public virtual void ResetForPrestige()
