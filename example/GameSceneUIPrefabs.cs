@@ -106,7 +106,8 @@ public static partial class GameSceneUI
         Kit.Btn("btn_Details", c, r, "OnClick_ViewDetails");
         r.container_NotifBoost = Kit.Obj("container_NotifBoost", c).transform;
         r.txt_BoostAmount = Txt("txt_BoostAmount", r.container_NotifBoost);
-        Kit.Set(r, "goNewNotif", Mark("goNewNotif", c, "NEW", false));
+        // The badge sits on the buy button: the row never hides it itself once the Timmy is bought.
+        Kit.Set(r, "goNewNotif", Mark("goNewNotif", r.btn_Buy.transform, "NEW", false));
         return FillIn(r, c);
     }
 
@@ -243,6 +244,7 @@ public static partial class GameSceneUI
         Close(help);
 
         var details = PopUp<PopUpLogic_TimmyDetails>(EPopUp_Type.ArtistDetails, "ARTIST");
+        Kit.Set(details, "txtNextBoost", Txt("txtNextBoost", Box(details), "NEXT BOOST AT"));
         Close(details);
 
         var back = PopUp<PopUpWelcomeBack>(EPopUp_Type.WelcomeBack, "WELCOME BACK");

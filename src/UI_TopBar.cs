@@ -63,6 +63,7 @@ public class UI_TopBar : MonoBehaviour
 		goContainerTimer.SetActive(false);
 		btnLeaveBoss.gameObject.SetActive(false);
 		btnGoBoss.gameObject.SetActive(false);
+		goSubStagesContainer.SetActive(true);
 	}
 
 	void OnClicked_LeaveBoss()

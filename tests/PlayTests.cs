@@ -34,7 +34,7 @@ public class PlayTests
     {
         var o = Run(Boot + Times(4, "key J") + "show; " + Times(5, "key Keypad1; wait 2") + "tap LootHat; wait 1; show; click btnAccept; wait 3; show");
         var hat = InOrder(o, "txt_Stage: Stage: 5", "PopUp_LootHatReward(Clone)/container/btnAccept", "LOOTHAT_REWARD_GOT");
-        InOrder(hat, "txt_Stage: Stage: 6", "txt_Diamonds: 5", "txtDiamondsQty: 5");
+        InOrder(hat, "txt_Stage: Stage: 6", "txt_SubStagesProgress: 1/", "txt_Diamonds: 5", "txtDiamondsQty: 5");
     }
 
     [Fact]
@@ -90,6 +90,13 @@ public class PlayTests
         var back = InOrder(o, "PopUp_WelcomeBack(Clone)", "txt_StagesDone: ", "txt_MoneyDone: ", "txt_DamageDealt: ", "txt_TimeOut: 01:00:0");
         var ad = InOrder(back, "[Ads] showing", "txt_Money: ");
         Assert.True(Num(ad, "") > 1.9 * Num(o, "txt_Money: "), "money doubled");
+    }
+
+    [Fact]
+    public void AdWatchedDuringAPauseIsRewardedOnResume()
+    {
+        var o = Run(Boot + "click btn_Tab_Player; wait 0.5; click btnViewAds; wait 0.1; pause; show; wait 1; resume; wait 1; show");
+        InOrder(o, "[Ads] showing", "PAUSE_OUT", "txt_Money: ", "PAUSE_BACK", "AD_REWARDED", "txtRemainingTime: 00:59:5");
     }
 
     [Fact]
