@@ -68,10 +68,16 @@ public static partial class GameSceneUI
         var p = content.gameObject.AddComponent<SubPanel_Timmies>();
         p.PrefabOneTimmyRow = timmyRow;
         p.content_Container = Kit.Obj("Rows", content).transform;
-        var qty = BtnWith<BuyQuantity>("btn_BuyQty", content);
+        QtyButton<BuyQuantity>("btn_BuyQty", content);
+        Help(content, PopUpHelp.HELP_TIMMIES);
+    }
+
+    /// <summary>A quantity button: its click switches the quantity shown on its label.</summary>
+    static void QtyButton<T>(string name, Transform content) where T : Component
+    {
+        var qty = BtnWith<T>(name, content);
         qty.GetComponent<Button>().onClick.AddPersistentCall(qty, "OnClick_SwitchQty");
         Kit.Set(qty, "txtButtonLabel", Txt("txtButtonLabel", qty.transform));
-        Help(content, PopUpHelp.HELP_TIMMIES);
     }
 
     static void ToysPanel(Transform content)
@@ -82,9 +88,7 @@ public static partial class GameSceneUI
         Kit.Set(p, "txtPrestigeCurrency", Txt("txtPrestigeCurrency", content));
         var discover = Kit.Btn("btn_DiscoverToy", content, Object.FindObjectOfType<ToysManager>(), "DiscoverNextToy");
         Kit.Set(p, "txtDiscoverCost", Txt("txtDiscoverCost", discover.transform));
-        var qty = BtnWith<ToyBuyQty_Btn>("btn_ToysQty", content);
-        qty.GetComponent<Button>().onClick.AddPersistentCall(qty, "OnClick_SwitchQty");
-        Kit.Set(qty, "txtButtonLabel", Txt("txtButtonLabel", qty.transform));
+        QtyButton<ToyBuyQty_Btn>("btn_ToysQty", content);
         Help(content, PopUpHelp.HELP_TOYS);
     }
 
