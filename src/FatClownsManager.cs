@@ -104,7 +104,7 @@ public class FatClownsManager : MonoBehaviour
     /// </summary>
     public void Tick()
     {
-        if (StagesManager.Get().IsFightingBoss)
+        if (StagesManager.Get().IsFightingBoss && !hatIsPresent)
         {
             bossTimer -= Time.deltaTime;
             var timeExpired = bossTimer <= 0f;

@@ -103,6 +103,8 @@ public abstract class OneTimmyController : ScriptableObject, ISaveableNonRoot, I
                 HugeNumber nextBoostLevel = CurrentValues.NextLevelBoost;
                 // Buys up to the next boost level; e.g. level 23 and next boost 25 buys 2.
                 buyQty = nextBoostLevel - CurrentValues.Level;
+                if (buyQty.LessThan(1))
+                    buyQty = 1;
                 CurrentValues.PurchaseCost = GetBulkCost(CurrentValues.Level, buyQty);
                 break;
             case BuyQuantity.EQty.BuyMax:

@@ -64,9 +64,8 @@ public class OneTimmyController_Tap : OneTimmyController
         isTapping = true;
         StatsContainer.Get().TapsDone++;
        
-        // Restarts the auto-tap interval from now; Tick_DoLogic also adds deltaTime, so the
-        // counter mixes time and elapsed seconds.
-        lastAutoTapTimer = Time.time;
+        // Restarts the auto-tap interval from now; Tick_DoLogic adds deltaTime to it.
+        lastAutoTapTimer = 0;
         GameEvents.OnTapFoodLaunched.Invoke();
 
     }
@@ -80,9 +79,6 @@ public class OneTimmyController_Tap : OneTimmyController
         HugeNumber finalMultiplier = EffectorsController.Get().GetValue(EEffectorMathsType.AllTimmiesPower);
     
         finalMultiplier *= EffectorsController.Get().GetValue(EEffectorMathsType.TapPower);
-        // AllTimmiesPower is applied a second time here, so it counts squared in the final
-        // multiplier.
-        finalMultiplier *= EffectorsController.Get().GetValue(EEffectorMathsType.AllTimmiesPower);
 
         if (autoTapEnable)
             finalMultiplier *= EffectorsController.Get().GetValue(EEffectorMathsType.AutoTapMultiplier);

@@ -30,7 +30,7 @@ public class PopUpLogic_TimmyDetails : PopUpLogic
 		this.txtNextLevelBoost.text = "Level " + timmyController.CurrentValues.NextLevelBoost.ToString();
 		// Ratio is used directly as the fill, so it is expected within 0 to 1.
 		this.fillBoost.fillAmount = timmyController.CurrentValues.BoostRatio;
-		this.txtTotalBoost.text = "MISSING";
+		this.txtTotalBoost.text = "x" + ((HugeNumber)timmyController.TotalBoostMultiplier).ToString(2);
 		this.txtDescription.text = timmyController.MySettings.StoryDescription;
     }
 }

@@ -32,10 +32,15 @@ public class PanelsTests
                     "click btn_Continue; click btn_Continue; click btn_CloseTab; wait 1; " + Times(20, "tap; wait 0.1; tap CannonFood(Clone); wait 0.1"));
         var s = InOrder(o, "TIMMY_UNLOCKED {\"timmyID\":\"Juggler\"", "txt_TimmyName: Juggler", "txt_TimmyLevel: Lvl 1\n",
             "btn_Upgrade_Text: LvlUp x10", "txt_BoostAmount: x2", "txt_TimmyName: Juggler", "txt_TimmyLevel: Lvl 11",
-            "txtButtonLabel: NEXT BOOST", "PopUp_ArtistDetails(Clone)/container/txtClickerName: Jolly Juggler", "txtLevel: Level 11",
+            "txtButtonLabel: NEXT BOOST", "PopUp_ArtistDetails(Clone)/container/txtClickerName: Jolly Juggler", "txtLevel: Level 11", "txtTotalBoost: x2",
             "TIMMY_UNLOCKED {\"timmyID\":\"CannonMan\"", "txtDialogTutorial: Captain Cannon has joined the show!");
         // The cannon fires on the 15th tap food (a tap on a coin launches none): its food is found then.
         Assert.InRange(Regex.Matches(s, "no object: CannonFood").Count, 14, 19);
+
+        // Past the last boost level (400), NEXT BOOST buys one level.
+        o = Run(Boot + Times(16, "key T") + "click btn_Tab_Timmies; wait 0.5; click btn_Buy; " + Times(4, "click btn_BuyQty") +
+                "click btn_Upgrade 2; " + Times(4, "click btn_BuyQty") + "wait 0.2; show");
+        InOrder(o, "txt_TimmyLevel: Lvl 1\n", "btn_Upgrade_Text: LvlUp x1\n", "txt_TimmyLevel: Lvl 4", "txtButtonLabel: NEXT BOOST");
     }
 
     [Fact]

@@ -16,6 +16,11 @@ public class PlayTests
         Assert.True(Num(killed, "txt_Money: ") > 0, "a tapped coin paid");
         var later = InOrder(killed, "EffectMoneyText(Clone)/txtMoney: +");
         Assert.True(Num(later, "txt_Money: ") > Num(killed, "txt_Money: "), "the other coins paid by themselves");
+
+        // Show Time doubles the tap Timmy once; with Auto Tap a quick tap still throws one treat.
+        o = Run(Boot + "click btn_Tab_Store; wait 0.5; click UIBtn_BuyDiamonds(Clone); wait 3.5; click btn_Tab_Player; wait 0.5; " +
+                "click btnBuy 3; click btnBuy 2; click btn_Tab_Timmies; wait 0.5; show; click btn_CloseTab; wait 0.5; tap; wait 2.5; show; tap; wait 2.5; show");
+        InOrder(o, "SPT:</color> <color=#00ECFF>200<", "txt_SubStageDamage: 200 / ", "txt_SubStageDamage: 400 / ");
     }
 
     [Fact]
@@ -32,7 +37,8 @@ public class PlayTests
     [Fact]
     public void SuperBossLeavesTheLootHatThatGivesDiamondsAndTheNextWorld()
     {
-        var o = Run(Boot + Times(4, "key J") + "show; " + Times(5, "key Keypad1; wait 2") + "tap LootHat; wait 1; show; click btnAccept; wait 3; show");
+        var o = Run(Boot + Times(4, "key J") + "show; " + Times(5, "key Keypad1; wait 2") + "wait 31; tap LootHat; wait 1; show; click btnAccept; wait 3; show");
+        Assert.DoesNotContain("BOSS_FAILED", o);
         var hat = InOrder(o, "txt_Stage: Stage: 5", "PopUp_LootHatReward(Clone)/container/btnAccept", "LOOTHAT_REWARD_GOT");
         InOrder(hat, "txt_Stage: Stage: 6", "txt_SubStagesProgress: 1/", "txt_Diamonds: 5", "txtDiamondsQty: 5");
     }
