@@ -134,7 +134,7 @@ public static partial class GameSceneUI
         for (int i = 0; i < hours.Length; i++)
         {
             hours[i] = Kit.Comp<UIAdPowerHourRow>("HourRow" + (i + 1), m.transform);
-            Kit.Set(hours[i], "goIconDone", Mark("goIconDone", hours[i].transform, "TO WATCH"));
+            Kit.Set(hours[i], "goIconDone", Mark("goIconDone", hours[i].transform, "DONE"));
         }
         Kit.Set(m, "hourRows", hours);
         Kit.Fill(m);

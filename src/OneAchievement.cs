@@ -47,9 +47,9 @@ public class OneAchievement : ISaveableNonRoot
     }
 
     /// <summary>
-    /// Completed is true one goal early: with 3 goals, 2 steps done already counts.
+    /// Completed once every goal's reward is collected.
     /// </summary>
-    public bool Completed => stepsDone >= myData.Goals.Count - 1;
+    public bool Completed => collectionsDone >= myData.Goals.Count;
 
     public bool CanCollect()
     {
@@ -115,7 +115,7 @@ public class OneAchievement : ISaveableNonRoot
 
     public void Tick()
     {
-        CurrentDiamondsReward = myData.Diamonds[collectionsDone];
+        CurrentDiamondsReward = Completed ? 0 : myData.Diamonds[collectionsDone];
     }
 
     public void LoadFromSavableObject(SavableObject savedObject)

@@ -136,14 +136,14 @@ public class SuperBoostsManager : WMonoSingleton<SuperBoostsManager>, ISaveableR
         timerMarketingAds -= Time.deltaTime;
         timerNextDiamonds -= Time.deltaTime;
 
+        // The gold multiplier counts only while ad time remains.
+        effectorPowerAds.IsActive = timerMarketingAds > 0;
         if (timerMarketingAds <= 0)
         {
             timerMarketingAds = 0;
         }
         else
         {
-            // The multiplier is only set while time remains; at zero this branch does nothing to
-            // reset it.
             effectorPowerAds.SetValue(AllGameSettings.Get()._SUPER_BOOSTS_.ADSPOWER_GOLD_MULTIPLIER_BASE);
         }
         if (timerNextDiamonds <= 0)
