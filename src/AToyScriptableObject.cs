@@ -29,6 +29,7 @@ public class AToy : ScriptableObject, ISaveableNonRoot
     public double BaseEffect;
     public double Increment;
     private ToyBuyQty_Btn.EToysBuyQty lastQtyCalculationType;
+    private double lastLevel = -1;
 
     public HugeNumber BuyQty => buyQty;
     private bool canUpgrade = false;
@@ -75,10 +76,9 @@ public class AToy : ScriptableObject, ISaveableNonRoot
 
     public void CalculateCurrentCost()
     {
-        // Cache check that skips recalculation when neither coins nor mode have changed.
-        // lastClapsQty and lastQtyCalculationType are never updated after Init, so in practice
-        // this rarely triggers.
-        if(lastClapsQty.Equals(PlayerFinances.Get().PrestigeCoins) && lastQtyCalculationType == ToyBuyQty_Btn.CurrentQty)
+        // Cache check that skips recalculation when neither coins, mode nor level have changed
+        // since the last calculation.
+        if(lastClapsQty.Equals(PlayerFinances.Get().PrestigeCoins) && lastQtyCalculationType == ToyBuyQty_Btn.CurrentQty && lastLevel == Level)
             return;
 
         // Geometric price: BaseCost * CostIncrement^Level. For example, 10 * 1.5^2 = 22.5.
@@ -124,6 +124,10 @@ public class AToy : ScriptableObject, ISaveableNonRoot
         canUpgrade = PlayerFinances.Get().PrestigeCoins.BiggerOrEqualsThan(CalculatedCost);
 
         buyIncrementValue = buyQty * Increment;
+
+        lastClapsQty = new HugeNumber(PlayerFinances.Get().PrestigeCoins);
+        lastQtyCalculationType = ToyBuyQty_Btn.CurrentQty;
+        lastLevel = Level;
     }
 
     /// <summary>
@@ -238,6 +242,10 @@ public class ToysManager : MonoBehaviour, ISaveableRoot
 
     public bool CanDiscover()
     {
+        // Nothing is left to discover once every toy is.
+        if (qtyDiscoveredToys >= allToys.Count)
+            return false;
+
         if (PlayerFinances.Get().PrestigeCoins.LessThan(costToDiscover))
             return false;
         
@@ -251,8 +259,6 @@ public class ToysManager : MonoBehaviour, ISaveableRoot
 
         PlayerFinances.Get().PrestigeCoins -= costToDiscover;
 
-        // When every toy is discovered, the filtered list is empty and Random() has nothing to
-        // pick.
         AToy toyToDiscover = allToys.Where(t => t.Level < 1).ToList().Random();
 
         toyToDiscover.Discover();

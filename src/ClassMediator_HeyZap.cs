@@ -33,6 +33,11 @@ public class ClassMediator_HeyZap : AClassMediator
 				OnRewardedAdFinished.Invoke(false);
 			}
 
+			// An ad closed before its end is a failure too.
+			if(adState.Equals("incentivized_result_incomplete")) {
+				OnRewardedAdFinished.Invoke(false);
+			}
+
 
 		});
 

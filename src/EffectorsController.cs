@@ -106,7 +106,7 @@ public class EffectorsController : MonoBehaviour
     {
         foreach (var one in UnlockStuffEffectors)
         {
-            UnlockEffectorByType[one.Type] = one.IsActive;
+            UnlockEffectorByType[one.Type] = one.IsActive && one.IsUnlocked;
         }
 
         var keys = MathEffectorValues.Keys.ToList();

@@ -167,6 +167,9 @@ public class FatClownActor : MonoBehaviour
     public void FillCompleteClown()
     {
         Data.CurrentHealth = Data.TargetHealth;
+        // A fill or enter animation still running is cut short, so the clown completes once.
+        StopAllCoroutines();
+        FatClownSprite.transform.DOKill();
         StartCoroutine(DoClownFillAnimation());
     }
 

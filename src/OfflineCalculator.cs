@@ -86,7 +86,7 @@ public class OfflineCalculator
         HugeNumber boosHP = stageManager.CalculateHealthForBoss(stageNo);
         bool youCanBeatBoss = dmgInTime.BiggerOrEqualsThan(boosHP);
 
-        while (stageManager.CurrentStage < stageManager.MaxStage && youCanBeatBoss)
+        while (stageManager.CurrentStage < stageManager.MaxStage && youCanBeatBoss && damageDealt.BiggerOrEqualsThan(totalStageHealth))
         {
             stagesAdvanced++;
             // Stage damage is subtracted per stage cleared; the remainder pays for partial

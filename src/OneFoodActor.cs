@@ -58,8 +58,8 @@ public class OneFoodActor : MonoBehaviour
         }
         else
         {
-            // Any other contact returns the food to the common pool, even when it is cannon food.
-            GameInstance.Get().Pools.PoolFoods.DeSpawn(transform);
+            // Any other contact returns the food to its own pool as well.
+            (isCannonFood ? GameInstance.Get().Pools.PoolCannonFoods : GameInstance.Get().Pools.PoolFoods).DeSpawn(transform);
         }
     }
 }

@@ -185,8 +185,8 @@ public abstract class OneTimmyController : ScriptableObject, ISaveableNonRoot, I
         }
 
         // Progress between boost levels; e.g. previous 25, next 50, level 30 gives 0.2. Past the
-        // last boost the next level stays at the final one.
-        CurrentValues.BoostRatio = (float)((CurrentValues.Level - previousBoostLevel) / (CurrentValues.NextLevelBoost - previousBoostLevel)).ToDouble();
+        // last boost the next level stays at the final one and the bar is full.
+        CurrentValues.BoostRatio = index < boostSettings.MoneyBoosts.Count ? (float)((CurrentValues.Level - previousBoostLevel) / (CurrentValues.NextLevelBoost - previousBoostLevel)).ToDouble() : 1;
     }
 
     public void Buy()

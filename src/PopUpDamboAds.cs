@@ -96,7 +96,8 @@ public class PopUpDamboAds : PopUpLogic  {
 
     void OnAdWatched(bool adOk)
     {
-        // The finish button shows whether or not adOk is true.
+        // The finish button shows only after a watched ad; after a failed one the offer stays.
+        if (!adOk) return;
         this.goBtn_AcceptOffer.SetActive(false);
         this.goBtn_RejectOffer.SetActive(false);
         this.goBtn_FinishOffer.SetActive(true);

@@ -52,11 +52,12 @@ public class PopUpWelcomeBack : PopUpLogic
 
 	/// <summary>
 	/// Unsubscribes first so a later ad shown elsewhere does not pay this reward again. The reward
-	/// is granted whatever isOk holds.
+	/// is granted only when the ad was watched.
 	/// </summary>
 	private void OnAdWatched(bool isOk)
 	{
 		AdsManager.Get().OnAdWatched.RemoveListener(OnAdWatched);
+		if (!isOk) return;
 		btnAdsMultiplier.interactable = false;
 		PlayerFinances.Get().AddMoney(moneyValue);
 		goX2Text.gameObject.SetActive(true);

@@ -90,11 +90,12 @@ public class SuperBoostsManager : WMonoSingleton<SuperBoostsManager>, ISaveableR
 
     private void OnMarketingPowerAdWatched(bool ok)
     {
-        // Reward is granted whatever ok is, so a failed view still adds time.
         Debug.LogError("super boost, now give thing");
 
         OnMarketingAdFinished.Invoke();
         AdsManager.Get().OnAdWatched.RemoveListener(OnMarketingPowerAdWatched);
+        // A failed view adds no time.
+        if (!ok) return;
 
 
         timerMarketingAds += AllGameSettings.Get()._SUPER_BOOSTS_.ADSPOWER_TIME_EACH_VIEW;

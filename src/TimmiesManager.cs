@@ -144,8 +144,9 @@ public class TimmiesManager : WMonoSingleton<TimmiesManager>, ISaveableRoot, IPr
         var counter = 0;
         foreach (var at in AllTimmyLaunchActors)
         {
-            // Saved entries are matched to actors by position only, so a save with fewer entries
-            // than actors throws.
+            // Saved entries are matched to actors by position; actors past the saved entries (added
+            // after the save was made) keep their fresh state.
+            if (counter >= temp.Autos.Count) break;
             at.Controller.LoadFromSavableObject(temp.Autos[counter]);
             counter++;
         }

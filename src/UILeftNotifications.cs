@@ -19,8 +19,8 @@ public class UILeftNotifications : MonoBehaviour {
     {
         // Rebuilt on every enable; ToDictionary throws if two configs share a NotificationType.
         notifConfigsByType = config.AllConfigs.ToDictionary(c => c.NotificationType, c => c);
-        // Recreated on enable, so icons left from an earlier enable are no longer tracked here.
-        currentIcons = new Dictionary<ELeftNotificationType, UIOneLeftNotificationIcon>();
+        // Made on the first enable only, so icons shown before a disable stay tracked.
+        if (currentIcons == null) currentIcons = new Dictionary<ELeftNotificationType, UIOneLeftNotificationIcon>();
 
         GameEvents.OnGiftReceived.AddListener(OnGiftReceived);
         GameEvents.OnDebugNotificationRequest.AddListener(AddNotification);

@@ -47,6 +47,15 @@ public static class GameProcess
     public const string Boot = "wait 8; click btn_BootWelcomeDone; wait 1; click btn_Continue; wait 0.1; click btn_Continue; wait 0.1; " +
                                "click btn_Continue; wait 0.5; ";
 
+    /// <summary>Moves the saved exit time back, as if the game had been away seconds longer.</summary>
+    public static void AwayFor(string data, double seconds)
+    {
+        var prefs = Path.Combine(data, "playerprefs.json");
+        var json = File.ReadAllText(prefs);
+        var bye = Regex.Match(json, "\"byeTime\": \"([\\d.]+)\"").Groups[1].Value;
+        File.WriteAllText(prefs, json.Replace(bye, (double.Parse(bye, CultureInfo.InvariantCulture) - seconds).ToString(CultureInfo.InvariantCulture)));
+    }
+
     /// <summary>The command repeated n times.</summary>
     public static string Times(int n, string command) => string.Concat(System.Linq.Enumerable.Repeat(command + "; ", n));
 

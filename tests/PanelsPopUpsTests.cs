@@ -28,7 +28,7 @@ public class PanelsPopUpsTests
     {
         var data = NewData();
         var o = Run(Boot + "click btn_Tab_Store; wait 0.5; click UIBtn_BuyDiamonds(Clone); wait 3.5; click btn_Tab_Player; wait 0.5; " +
-                    "click btnBuy 1; click btnBuy 2; wait 2; show; " + Times(3, "key Keypad1") + "wait 20; show; " +
+                    "click btnBuy 1; click btnBuy 2; wait 2; show; " + Times(3, "key Keypad1; wait 1") + "wait 20; show; " +
                     Times(3, "click btnViewAds; wait 7; show") + "click btn_OpenStats; wait 0.5; show; " +
                     "click btn_OpenOptions; wait 0.5; show; click btn_ToggleMusic; click btn_ToggleSound; click btn_Close; wait 0.5; click btn_Close; " +
                     "click btn_OpenPrestige; wait 0.5; click btn_Help_prestige; wait 0.5; show", data);
@@ -55,6 +55,10 @@ public class PanelsPopUpsTests
         o = Run("wait 8; click btn_BootWelcomeDone; wait 30; show; key Keypad1; wait 20; show", data);
         var after = PanelsTests.Shows(o);
         Assert.InRange(Num(after[1], "txt_Money: ") - Num(after[0], "txt_Money: "), starPowerGold / 6 - 1, starPowerGold / 6 + 1);
+
+        // An ad that fails to show gives no ad time.
+        o = Run(Boot + "click btn_Tab_Player; wait 0.5; click btnViewAds; wait 7; show", extraArgs: "--no-ads");
+        InOrder(o, "[Ads] no incentivized ad", "txtRemainingTime: 00:00:00");
     }
 
     [Fact]

@@ -46,13 +46,21 @@ public class PanelsTests
     [Fact]
     public void PrestigeLockedThenResetsAndKeepsItsCoins()
     {
+        var data = NewData();
         var o = Run(Boot + "click btn_Tab_Player; wait 0.5; click btn_OpenPrestige; wait 0.5; show; click btn_Close; " + Times(12, "key J") +
-                    "key T; key K; wait 1; click btn_OpenPrestige; wait 0.5; show; click btnPrestige; wait 12; click btn_Tab_Toys; wait 0.5; show");
+                    "key T; key K; wait 1; click btn_OpenPrestige; wait 0.5; show; click btnPrestige; wait 12; click btn_Tab_Toys; wait 0.5; show; " +
+                    "click btn_DiscoverToy; wait 1; click btnOpenBox; wait 0.5; click btnExit; key K; wait 1", data);
         var s = InOrder(o, "btnPrestige (disabled)", "goLockedText: REACH LEVEL 10 TO UNLOCK PRESTIGE", "Timmy_Juggler/container/TextLevel: 1",
             "txt_Stage: Stage: 13", "txt_Money: 10\n", "PopUp_Prestige(Clone)/container/btnPrestige\n", "txt_CoinsToReceive: 1\n",
             "PRESTIGE_DONE", "BOOT STEP: 1 ", "GAME_INITED");
         InOrder(s, "txt_Stage: Stage: 1\n", "txt_Money: 0\n", "txtPrestigeCurrency: 1\n");
         Assert.DoesNotContain("Timmy_Juggler", s);
+
+        // A minute away from stage 1 (max stage 13): the Timmies could beat the bosses up to stage 8, but their
+        // damage clears stage 1 alone. The toy bought with the last coin shows its cost on the next start.
+        AwayFor(data, 60);
+        o = Run("wait 8; click btn_BootWelcomeDone; wait 1; show; click btn_Tab_Toys; wait 1; show", data);
+        InOrder(o, "txt_StagesDone: 1\n", "txt_CurrentCost: 1\n", "txtPrestigeCurrency: 0\n");
     }
 
     [Fact]
@@ -65,6 +73,12 @@ public class PanelsTests
             "txtDiscoverCost: 14", "txt_CurrentPower: x2.5 tap power", "txt_ToyLevel: Lvl <color=#0286D5>3</color>", "txtButtonLabel: %5");
         Assert.DoesNotContain("PopUp_ToyDiscovered", s);
         InOrder(s, "txt_SubStageDamage: 250 / ");
+
+        // Once every toy is discovered, discovering again takes no coins.
+        var discover = "click btn_DiscoverToy; wait 1; click btnOpenBox; wait 0.5; click btnExit; wait 0.5; ";
+        o = Run(Boot + Times(5, "key L") + "click btn_Tab_Toys; wait 0.5; " + Times(4, discover) + "show; click btn_DiscoverToy; wait 1; show");
+        Assert.Equal(2, Regex.Matches(o, "txtPrestigeCurrency: 159.02K\n").Count);
+        Assert.DoesNotContain("EXCEPTION", o);
     }
 
     [Fact]

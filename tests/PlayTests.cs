@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -64,7 +63,7 @@ public class PlayTests
     public void DebugKeysDoWhatTheCheatsSay()
     {
         var data = NewData();
-        var o = Run(Boot + "key S; key T; key L; key K; key J; wait 0.2; key Keypad1; wait 2; show; key P; key A; key X; wait 0.5; show; " +
+        var o = Run(Boot + "key S; key T; key L; key K; key J; wait 0.2; key Keypad1; key Keypad1; wait 2; show; key P; key A; key X; wait 0.5; show; " +
                     "key D; wait 2; tap Dambo", data);
         InOrder(o, "Timmy_Juggler/container/TextLevel: 1", "Timmy_Strongman/container/TextLevel: 1", "txt_Stage: Stage: 2",
             "txt_SubStagesProgress: 2/4", "txt_Money: 10", "PopUp_Abstract(Clone)", "PopUp_AchievementsList(Clone)",
@@ -81,6 +80,13 @@ public class PlayTests
         var o = Run("wait 8; key A; wait 0.5; show", data);
         InOrder(o, "Timmy_Juggler/container/TextLevel: 2", "txt_Stage: Stage: 2", "txt_Money: 1.33K", "Feed 10 clowns", "txtProgress: ");
         Assert.DoesNotMatch("Feed 10 clowns\n.*txtProgress: 0 ", o);
+
+        // A save from before the last Timmy was added loads all the same.
+        var prefs = Path.Combine(data, "playerprefs.json");
+        File.WriteAllText(prefs, Regex.Replace(File.ReadAllText(prefs), @",\{\\""L\\"":\\""\d+\\"",\\""P\\"":\d+\}\]", "]"));
+        o = Run("wait 8; show", data);
+        InOrder(o, "Timmy_Juggler/container/TextLevel: 2", "txt_Stage: Stage: 2");
+        Assert.DoesNotContain("EXCEPTION", o);
     }
 
     [Fact]
@@ -88,14 +94,17 @@ public class PlayTests
     {
         var data = NewData();
         Run(Boot + "key K; wait 1", data);
-        var prefs = Path.Combine(data, "playerprefs.json");
-        var json = File.ReadAllText(prefs);
-        var bye = Regex.Match(json, "\"byeTime\": \"([\\d.]+)\"").Groups[1].Value;
-        File.WriteAllText(prefs, json.Replace(bye, (double.Parse(bye, CultureInfo.InvariantCulture) - 3600).ToString(CultureInfo.InvariantCulture)));
+        AwayFor(data, 3600);
         var o = Run("wait 8; click btn_BootWelcomeDone; wait 1; show; click btnAdsMultiplier; wait 6; show", data);
         var back = InOrder(o, "PopUp_WelcomeBack(Clone)", "txt_StagesDone: ", "txt_MoneyDone: ", "txt_DamageDealt: ", "txt_TimeOut: 01:00:0");
         var ad = InOrder(back, "[Ads] showing", "txt_Money: ");
         Assert.True(Num(ad, "") > 1.9 * Num(o, "txt_Money: "), "money doubled");
+
+        // An ad that fails to show doubles nothing.
+        AwayFor(data, 3600);
+        o = Run("wait 8; click btn_BootWelcomeDone; wait 1; show; click btnAdsMultiplier; wait 6; show", data, "--no-ads");
+        ad = InOrder(o, "PopUp_WelcomeBack(Clone)", "[Ads] no incentivized ad", "txt_Money: ");
+        Assert.True(Num(ad, "") - Num(o, "txt_Money: ") < Num(o, "txt_MoneyDone: ") / 2, "money not doubled");
     }
 
     [Fact]

@@ -143,7 +143,7 @@ namespace StandIn
             all.Add(new Pending { owner = owner, method = m, name = name, at = Time.now + delay, frame = Time.frameCount });
         }
 
-        internal static void CancelAll(MonoBehaviour owner) { all.RemoveAll(p => p.owner == (object)owner); }
+        internal static void CancelAll(MonoBehaviour owner, string name = null) { all.RemoveAll(p => p.owner == (object)owner && (name == null || p.name == name)); }
 
         internal static void Step()
         {

@@ -21,6 +21,10 @@ namespace UnityEngine
             return StandIn.Coroutines.Start(this, routine);
         }
 
+        public void StopAllCoroutines() { StandIn.Coroutines.StopAll(this); }
+
         public void Invoke(string methodName, float time) { StandIn.Invokes.Add(this, methodName, time); }
+
+        public void CancelInvoke(string methodName) { StandIn.Invokes.CancelAll(this, methodName); }
     }
 }
