@@ -153,7 +153,7 @@ public class BootGame : MonoBehaviour
             popUpClosed = false;
         }
 
-        popup_WelcomeFromObremex.SetActive(true);
+        popup_WelcomeFromObremex.SetActive(!popUpClosed);
         
         canvasLoading.SetActive(true);
         BootRan = true;

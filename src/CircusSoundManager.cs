@@ -94,8 +94,8 @@ public class CircusSoundManager : WMonoSingleton<CircusSoundManager>
 		acBGMusic.clip = clipBGMusic_Start;
 		acBGMusic.loop = false;
 		acBGMusic.Play();
-		// Switches to the looping clip when the intro ends. Stopping the music does not cancel
-		// this pending call.
+		// Switches to the looping clip when the intro ends, unless the music is stopped or the end
+		// theme starts first.
 		Invoke("LoopMusic", clipBGMusic_Start.length);
 	}
 
@@ -108,6 +108,7 @@ public class CircusSoundManager : WMonoSingleton<CircusSoundManager>
 
 	public void Play_Music_End()
 	{
+		CancelInvoke("LoopMusic");
 		acBGMusic.volume = musicVolume;
 		acBGMusic.clip = clipBGMusic_End;
 		acBGMusic.loop = false;
@@ -117,6 +118,7 @@ public class CircusSoundManager : WMonoSingleton<CircusSoundManager>
 	
 	public void StopMusic()
 	{
+		CancelInvoke("LoopMusic");
 		acBGMusic.Stop();
 	}
 
@@ -194,11 +196,11 @@ public class CircusSoundManager : WMonoSingleton<CircusSoundManager>
 
 	public void Play_DrumRolls_Finish()
 	{
-		if (isSFXMuted) return;
 		sfx_DrumRolls.clip = clip_DrumsRolls_Finishes.Random();
 		sfx_DrumRolls.loop = false;
-		sfx_DrumRolls.Play();
-		// Restores 0.5 rather than the user's chosen volume.
-		if (acBGMusic.volume > 0) acBGMusic.volume = 0.5f;
+		// Muted sound still ends a drum roll that was started before the mute.
+		if (isSFXMuted) sfx_DrumRolls.Stop(); else sfx_DrumRolls.Play();
+		// Restores the user's chosen music volume.
+		if (acBGMusic.volume > 0) acBGMusic.volume = musicVolume;
 	}
 }

@@ -93,12 +93,12 @@ public class DambosManager : WMonoSingleton<DambosManager>
 
         
         #region prioridad porcentual
-        // When no rewarded ad is ready, the ad rewards are excluded for this tap, and their
-        // weights still grow by 0.3.
+        // When no rewarded ad is ready, the ad rewards are excluded for this tap (even against a
+        // negative simple roll), and their weights still grow by 0.3.
         if (AdsManager.Get().GetIsRewardedReady() == false)
         {
-            rndAdsMoney = 0f;
-            rndDiamond = 0f;
+            rndAdsMoney = float.MinValue;
+            rndDiamond = float.MinValue;
             DAMBOS_CHANCE_ADSMONEY += 0.3f;
             DAMBOS_CHANCE_ADSDIAMONDS += 0.3f;
         }

@@ -240,7 +240,8 @@ public class GameInstance : MonoBehaviour
 	#region Pause Logic EXPERIMENTAL
 	private void OnApplicationQuit()
 	{
-        SaveGame.Save();
+        // Nothing is saved before the save has loaded.
+        if (IsInitialized()) SaveGame.Save();
 	}
 
     //gets called only when game is ready

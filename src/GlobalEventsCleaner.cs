@@ -22,6 +22,8 @@ public class GlobalEventsCleaner
         GameEvents.OnBossCancelClicked.RemoveAllListeners();
 
         GameEvents.OnBossFailed.RemoveAllListeners();
+        GameEvents.OnClownKilled.RemoveAllListeners();
+        GameEvents.OfflineCalculated.RemoveAllListeners();
         
         GameEvents.OnDebugNotificationRequest.RemoveAllListeners();
         

@@ -48,9 +48,9 @@ public class OneTimmyController_Tap : OneTimmyController
         WMonoSingleton<CircusSoundManager>.Get().PlaySFX_HostTap();
 
         criticalTapChance = AllGameSettings.Get()._TIMMIES_.TAPTIMMY_CRITICAL_CHANCE_BASE + (float)EffectorsController.Get().GetValue(EEffectorMathsType.CrititalTap_Chance).ToDouble();
-        // Random.Range(int,int) gives 0..99, and the comparison is inclusive, so a chance of 0
-        // still yields a critical on a roll of 0.
-        bool isCritical = Random.Range(0,100) <= criticalTapChance;
+        // Random.Range(int,int) gives 0..99, so a chance of 4 is a critical on rolls 0 to 3, and a
+        // chance of 0 never is.
+        bool isCritical = Random.Range(0,100) < criticalTapChance;
         if (isCritical)
         {
             criticalTapPower = (HugeNumber)(double)Random.Range(AllGameSettings.Get()._TIMMIES_.TAPTIMMY_CRITICAL_POWER_BASE[0], AllGameSettings.Get()._TIMMIES_.TAPTIMMY_CRITICAL_POWER_BASE[1]);

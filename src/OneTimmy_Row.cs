@@ -135,6 +135,8 @@ public class OneTimmy_Row : MonoBehaviour, INotNullFieldsCheckeable
 
     private void OnBoostDone(double boostAmount)
     {
+        // A pop-up still waiting to collapse is replaced by this one.
+        StopAllCoroutines();
         StartCoroutine(DoBoostNotificationEffect((HugeNumber)boostAmount));
     }
 

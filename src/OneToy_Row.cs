@@ -63,9 +63,8 @@ public class OneToy_Row : MonoBehaviour, INotNullFieldsCheckeable
 		if (unlocked)
         {
 			HugeNumber actualCost = toy.CalculatedCost;
-			// Requires strictly more prestige coins than the cost, so an exact balance cannot
-			// upgrade.
-			bool canAfford = PlayerFinances.Get().PrestigeCoins.BiggerThan(actualCost);
+			// An exact balance can upgrade.
+			bool canAfford = PlayerFinances.Get().PrestigeCoins.BiggerOrEqualsThan(actualCost);
 
 			btn_Upgrade.interactable = canAfford;
 			txt_CurrentCost.text = actualCost.ToString(2);

@@ -18,8 +18,7 @@ public class SaveGameLocal : ASaveGame
     }
 
     /// <summary>
-    /// Stages load before the audience, whose saved count replaces the discovery a stage reload can
-    /// credit, and stats load last, since a stage reload rewrites MaxLevelReached.
+    /// The roots, in the order they save and load.
     /// </summary>
     private ISaveableRoot[] GetRoots()
     {

@@ -299,6 +299,9 @@ public class StagesManager : MonoBehaviour, ISaveableRoot, IPrestigeResteable
     {
         ClownStagesSaveObject saveObject = JsonUtility.FromJson<ClownStagesSaveObject>(saveString);
 
+        // The saved max stage comes first, so landing on the saved stage is no new high.
+        maxStage = saveObject.MaxStage;
+
         // One below the saved stage so IncreaseStages lands on it; fromOffline skips the new-stage
         // event.
         currentStage = saveObject.Stage - 1; // Since next method will increase it by 1 again ;p
@@ -306,14 +309,15 @@ public class StagesManager : MonoBehaviour, ISaveableRoot, IPrestigeResteable
 
         // The saved substage is ignored; loading always starts at substage 1.
         currentSubStage = 1;
-
-        maxStage = saveObject.MaxStage;
     }
 
     public void ResetForPrestige()
 	{
-        // Stage and substage reset; max stage and the substage total stay as they were.
+        // Stage, substage, substage total and boss state reset; max stage stays as it was.
         currentStage = 1;
         currentSubStage = 1;
+        totalSubStage = GetSubStagesForStage(currentStage);
+        isBossBlocked = false;
+        isFightingBoss = false;
     }
 }

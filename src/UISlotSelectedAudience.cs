@@ -36,7 +36,10 @@ public class UISlotSelectedAudience : MonoBehaviour
         personToBePlaced = null;
         UpdateGraphics();
 
-        // Listeners are added on every Initialize call, so calling it again adds them again.
+        // Removed first, so calling Initialize again keeps one listener each.
+        WMonoSingleton<AudienceManager>.Get().OnPersonSelectionStarted.RemoveListener(OnPersonSelectionStarted);
+        WMonoSingleton<AudienceManager>.Get().OnPersonSelectionFinished.RemoveListener(OnPersonSelected);
+        WMonoSingleton<AudienceManager>.Get().OnPersonUnSelected.RemoveListener(OnPersonUnSelected);
         WMonoSingleton<AudienceManager>.Get().OnPersonSelectionStarted.AddListener(OnPersonSelectionStarted);
         WMonoSingleton<AudienceManager>.Get().OnPersonSelectionFinished.AddListener(OnPersonSelected);
         WMonoSingleton<AudienceManager>.Get().OnPersonUnSelected.AddListener(OnPersonUnSelected);
